@@ -9,6 +9,7 @@ using System.Drawing;
 using System.Diagnostics;
 using System.Data;
 using MathNet.Numerics;
+using Control = System.Windows.Forms.Control;
 using System.Runtime.CompilerServices;
 
 namespace SelleLin
