@@ -42,7 +42,7 @@ namespace Util2{
 			txt1.AppendText(s1);
 			// Decodes the quoted text back. If the round trip holds, txt2 lists 0 through 255 in
 			// order.
-			byte[]bs2=ut.QuotedBin(s1);
+			byte[]bs2=ut.QuotedBin(s1.Substring(1,s1.Length-2));
 			foreach (byte b in bs2) txt2.AppendText(b.ToString()+@" ");
 		}//btnTest5_Click
 		private void btnByteToNum_Click(object sender, EventArgs e){
@@ -61,10 +61,13 @@ namespace Util2{
 			//read an Intel HEX file
 			string content;
 			clsUtil2.E_FileFilter filt=clsUtil2.E_FileFilter.hex;
-			clsUtil2.FileDialogRead(filt,out content,"Title");
+			clsUtil2.FileDialogRead(filt,out content);
 			MessageBox.Show(@"file length:"+content.Length.ToString());
 		}//btnFileTest_Click
 		private void btnFileTestTxt_Click(object sender, EventArgs e){
+			string content;
+			clsUtil2.FileDialogRead(clsUtil2.E_FileFilter.text,out content);
+			MessageBox.Show(@"file length:"+content.Length.ToString());
 		}//btnFileTestTxt_Click
 //____________________________________________________________________
 		private void btnSpacedArray_Click(object sender, EventArgs e){
@@ -72,6 +75,7 @@ namespace Util2{
 			double[]log1=clsUtil2.SpacedArray(10,1e6,41,true,true,false);
 		}//btnSpacedArray_Click
 		private void btnPoly_Click(object sender, EventArgs e){
+			new clsUtil2().PolyTest();
 		}//btnPoly_Click
 	}//cls
 }//ns
