@@ -26,7 +26,7 @@ namespace NationalInstruments.VisaNS
     public class Session : IDisposable
     {
         protected readonly TcpClient client;
-        public Session(TcpClient client) { this.client = client; Timeout = 2000; }
+        public Session(TcpClient client) { this.client = client; }
 
         public int Timeout
         {
