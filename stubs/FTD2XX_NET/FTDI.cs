@@ -1,7 +1,6 @@
 // Stand-in for FTDI's D2XX .NET wrapper (FTD2XX_NET), which is not served by NuGet and drives a
 // USB device. This FTDI class is a loopback device: bytes written come back to be read, RTS shows
 // as CTS (0x02) and DTR as CD (0x01) in the modem status. Any description but "" is found.
-using System;
 using System.Collections.Generic;
 
 namespace FTD2XX_NET
