@@ -82,7 +82,7 @@ namespace SelleLin.Tests
         {
             form.Controls["txt2"].Text = "a  \"b c\"\td";
             Click("btnParse");
-            Assert.Equal("rows=3a\r\nb c\r\nd\r\n", Text("txt1"));
+            Assert.Equal("rows=3\r\na\r\nb c\r\nd\r\n", Text("txt1"));
         }
 
         // ---- the rules of clsUtil2
@@ -175,6 +175,7 @@ namespace SelleLin.Tests
             Assert.Equal((100, false), clsUtil2.parseInt("500", 0, 0, 100));
             Assert.Equal((0, false), clsUtil2.parseInt("-5", 7, 0, 100));
             Assert.Equal((7, true), clsUtil2.parseInt("x", 7));
+            Assert.Equal(7.0, clsUtil2.txtBoxToDbl(new TextBox { Text = "x" }, def: 7));
         }
 
         [Fact]
@@ -220,6 +221,7 @@ namespace SelleLin.Tests
             Assert.Equal(3, table.Columns.Count);
             Assert.Equal("5", table.Rows[1][2]);
             Assert.Equal(DBNull.Value, table.Rows[0][2]);
+            File.WriteAllText(file, "the file is not held open");
             Assert.Equal(101, clsUtil2.FileToDataTable("TestScan").Rows.Count);
         }
 

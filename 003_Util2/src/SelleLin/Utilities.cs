@@ -179,7 +179,7 @@ namespace SelleLin
                     string dir = Path.GetDirectoryName(fileName);
                     try
                     {
-                        if (!Directory.Exists(dir))
+                        if (dir != "" && !Directory.Exists(dir))
                             Directory.CreateDirectory(dir);
                     }
                     catch (Exception e)
@@ -305,7 +305,7 @@ namespace SelleLin
                 int len = 0;
                 if (Math.Abs(dblVal) > 1000000) len = 7;
                 else if (Math.Abs(dblVal) > 100000) len = 6;
-                else if (Math.Abs(dblVal) > 10000) len = 5;
+                else if (Math.Abs(dblVal) >= 10000) len = 5;
                 else if (Math.Abs(dblVal) >= 1000) len = 4;
                 else if (Math.Abs(dblVal) >= 100) len = 3;
                 else if (Math.Abs(dblVal) >= 10) len = 2;
@@ -376,7 +376,7 @@ namespace SelleLin
                 int len = 0;
                 if (Math.Abs(dist) > 1000000) len = 7;
                 else if (Math.Abs(dist) > 100000) len = 6;
-                else if (Math.Abs(dist) > 10000) len = 5;
+                else if (Math.Abs(dist) >= 10000) len = 5;
                 else if (Math.Abs(dist) >= 1000) len = 4;
                 else if (Math.Abs(dist) >= 100) len = 3;
                 else if (Math.Abs(dist) >= 10) len = 2;
@@ -773,7 +773,7 @@ namespace SelleLin
             double val = parseDbl(txt.Text, double.NaN);
             if (double.IsNaN(val) && warning != "")
                 MessageBox.Show(warning);
-            return val;
+            return double.IsNaN(val) ? def : val;
         } // end txtBoxToDbl
 
         #endregion
@@ -884,6 +884,7 @@ namespace SelleLin
                 }
             StreamReader sr = new StreamReader(FileName);
             string txtFile = sr.ReadToEnd();
+            sr.Close();
             // Trailing line breaks are removed so that no empty last row is added. Lines are split
             // on '\n' only, so any '\r' stays at the end of the last cell.
             string[] allRows = txtFile.TrimEnd(new char[] { '\r', '\n' }).Split('\n');

@@ -27,8 +27,7 @@ namespace Util2{
 		private void btnParse_Click(object sender, EventArgs e){
 			string text2=txt2.Text;
 			string[]rows=clsUtil2.SplitLine(text2);
-			// The count has no line break after it, so the first row starts on the same line.
-			txt1.Text=@"rows="+rows.Length.ToString();
+			txt1.Text=@"rows="+rows.Length.ToString()+"\r\n";
 			for (int i=0;i<rows.Length;i++) txt1.AppendText(rows[i]+"\r\n");
 		}//btnParse_Click
 		private void btnTest5_Click(object sender, EventArgs e){
