@@ -60,6 +60,7 @@ namespace SelleLin
             byte[] bA = new byte[5000];
             int bytesRead = 0; uint uiBytesRead = 0;
             int bytesAvail = 0; uint uiBytesAvail = 0;
+            FTDI.FT_STATUS ftstatus; // the loop's own status, so it never overwrites the one Write checks
 
             Stream baseStream = null;
             // The base stream is taken once before the loop, so a port replaced by a later Open is
@@ -172,7 +173,7 @@ namespace SelleLin
             switch (Connect.comType)
                 {
                 case ComUtilV3.eComTypes.RS232:
-                    if (Connect.ConnectString == "") { Debug.WriteLine("Open Error: invalid comConnect"); OK = false; }
+                    if (Connect.ConnectString == "") { Debug.WriteLine("Open Error: invalid comConnect"); OK = false; break; }
                     // Close runs before the new SerialPort is built. This ends any running read
                     // loop and releases the previous port.
                     Close();
@@ -297,6 +298,8 @@ namespace SelleLin
             {
             if (Connect.comType == ComUtilV3.eComTypes.VISA)
                 {
+                if (openState != E_OpenState.Open) return 1;
+                mbSession.Write(str);
                 return 0;
                 }
             // The text is turned into bytes with clsUtil2.enc, the same encoding the read side
@@ -386,9 +389,10 @@ namespace SelleLin
         public string Read(int count, uint Qnum = 1)
             {
             if (openState != E_OpenState.Open) return null;
-            // This waits with no timeout, blocking the calling thread until count bytes are
-            // queued.
-            byte[] data = new byte[count]; while (count > cirByteRx.Count(Qnum)) Task.Delay(1).Wait();
+            // This blocks the calling thread until count bytes are queued, or returns null after
+            // cTimeOut.
+            var sw = Stopwatch.StartNew();
+            byte[] data = new byte[count]; while (count > cirByteRx.Count(Qnum)) { if (sw.ElapsedMilliseconds >= cTimeOut) return null; Task.Delay(1).Wait(); }
             for (int by = 0; by < count; by++) { data[by] = cirByteRx.Deque(Qnum); }
             string str = clsUtil2.enc.GetString(data);
             return str;
@@ -470,20 +474,22 @@ namespace SelleLin
             return lstB.ToArray();
             }
 
-        // new 2024  read cnt bytes and put them in BA
+        // new 2024  read cnt bytes and put them in BA, or null after cTimeOut
         // @ cirByteRx cannot use Read to re-read a  word and move the address back when TryToGetResponse
         public async Task<byte[]> ReadBytes_async(int length, uint Qnum = 1)
             {
             byte[] rtn = new byte[length];
             int cnt = length;
-            while (cirByteRx.Count(Qnum) < cnt) await Task.Delay(1);
+            var sw = Stopwatch.StartNew();
+            while (cirByteRx.Count(Qnum) < cnt) { if (sw.ElapsedMilliseconds >= cTimeOut) return null; await Task.Delay(1); }
             for (int i = 0; i < cnt; i++) rtn[i] = cirByteRx.Deque(Qnum);
             return rtn;
             }
         public bool ReadBytes(ref byte[] bA, uint Qnum = 1)
             {
             int cnt = bA.Length;
-            while (cirByteRx.Count(Qnum) < cnt) Task.Delay(1).Wait();
+            var sw = Stopwatch.StartNew();
+            while (cirByteRx.Count(Qnum) < cnt) { if (sw.ElapsedMilliseconds >= cTimeOut) return false; Task.Delay(1).Wait(); }
             for (int i = 0; i < cnt; i++) bA[i] = cirByteRx.Deque(Qnum);
             return true;
             }

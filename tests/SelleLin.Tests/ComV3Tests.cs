@@ -116,6 +116,12 @@ namespace SelleLin.Tests
             Assert.Equal("abc", Encoding.ASCII.GetString(bA));
             Assert.Equal("de", Encoding.ASCII.GetString(await com.ReadBytes_async(2)));
             Assert.Equal(0, com.BytesinQ());
+            // too few bytes: false after cTimeOut, not a wait for ever
+            com.cTimeOut = 200;
+            com.Write(1);
+            Task<bool> read = Task.Run(() => com.ReadBytes(ref bA));
+            Assert.True(read.Wait(5000));
+            Assert.False(read.Result);
             com.Close();
         }
 
