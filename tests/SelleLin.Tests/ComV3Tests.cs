@@ -120,8 +120,8 @@ namespace SelleLin.Tests
             com.cTimeOut = 200;
             com.Write(1);
             Task<bool> read = Task.Run(() => com.ReadBytes(ref bA));
-            Assert.True(read.Wait(5000));
-            Assert.False(read.Result);
+            Assert.Same(read, await Task.WhenAny(read, Task.Delay(5000)));
+            Assert.False(await read);
             com.Close();
         }
 
