@@ -173,10 +173,11 @@ namespace SelleLin
             switch (Connect.comType)
                 {
                 case ComUtilV3.eComTypes.RS232:
-                    if (Connect.ConnectString == "") { Debug.WriteLine("Open Error: invalid comConnect"); OK = false; break; }
+                    if (Connect.ConnectString == "") { Debug.WriteLine("Open Error: invalid comConnect"); OK = false; }
                     // Close runs before the new SerialPort is built. This ends any running read
                     // loop and releases the previous port.
                     Close();
+                    if (!OK) break;
                     // Any speed below 300, including 0 left over from an unset connection, becomes
                     // 19200.
                     if (Connect.BPS < 300) Connect.BPS = 19200; // default
