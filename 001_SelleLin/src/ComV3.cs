@@ -229,7 +229,7 @@ namespace SelleLin
                     // For VISA the timeout is fixed at 1000 ms, and an exception from Open is not
                     // caught here.
                     mbSession = (MessageBasedSession)ResourceManager.GetLocalManager().Open(Connect.ConnectString);
-                    ((Session)mbSession).Timeout = 1000;
+                    mbSession.Timeout = 1000;
                     break;
                 default:
                     OK = false;
