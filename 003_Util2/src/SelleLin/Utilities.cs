@@ -318,9 +318,9 @@ namespace SelleLin
                 // or minus, for a total width of strLen. Example: 5000 with strLen 4 gives " 999".
                 if (len > strLen)
                 {
-                    string zeros = new string('9', strLen-1);
-                    if (dblVal >= 0) return " " + zeros;
-                    else return "-" + zeros;
+                    string nines = new string('9', strLen-1);
+                    if (dblVal >= 0) return " " + nines;
+                    else return "-" + nines;
                 }
 
                 // When exactly filled there is no space for decimals, so the value is truncated
@@ -387,9 +387,9 @@ namespace SelleLin
 
                 if (len > strLen)
                 {
-                    string zeros = new string('9', strLen - 1);
-                    if (dist >= 0) return " " + zeros;
-                    else return "-" + zeros;
+                    string nines = new string('9', strLen - 1);
+                    if (dist >= 0) return " " + nines;
+                    else return "-" + nines;
                 }
 
                 if (len == strLen) return ((int)dist).ToString();
@@ -693,7 +693,7 @@ namespace SelleLin
             byte[] bytes = new byte[2];
             if (packet == null)
                 return 0;
-            if (packet.Length - start < 2)
+            if (packet.Length - start < bytes.Length)
                 return 0;
             Array.Copy(packet, start, bytes, 0, bytes.Length);
 
